@@ -1,0 +1,10 @@
+/*
+ * Declares the one test a match rule offers: whether a code string satisfies it.
+ */
+namespace Evdavia.NET.ReportingTrees
+{
+    public interface IMatchRule
+    {
+        bool IsMatch(string stringToCheck);
+    }
+}

@@ -244,6 +244,7 @@ namespace Evdavia.NET.ReportTreeInterfaces
             ID = tempEnt.ID;
             Code = tempEnt.Code;
             CompanyCode = tempEnt.CompanyCode;
+            SimpleFilterValue = tempEnt.SimpleFilterValue;
             Parent = tempEnt.Parent;
             Children = tempEnt.Children;
             BusinessRule = tempEnt.BusinessRule;

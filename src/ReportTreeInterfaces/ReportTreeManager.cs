@@ -77,7 +77,7 @@ namespace Evdavia.NET.ReportTreeInterfaces
                 Name = Name + ".tre";
             }
 
-            strFileName = _treePath + "\\" + Name;
+            strFileName = Path.Combine(_treePath, Name);
 
             // A name with no matching file throws instead of returning quietly.
             if (File.Exists(strFileName))

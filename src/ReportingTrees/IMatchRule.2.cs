@@ -3,9 +3,8 @@
  */
 namespace Evdavia.NET.ReportingTrees
 {
-    public interface IMatchRule
+    public partial interface IMatchRule
     {
         string MatchRuleString { get; set; }
-        bool IsMatch(string stringToCheck);
     }
 }

@@ -3,7 +3,7 @@
  */
 namespace Evdavia.NET.ReportingTrees
 {
-    public interface IMatchRule
+    public partial interface IMatchRule
     {
         bool IsMatch(string stringToCheck);
     }

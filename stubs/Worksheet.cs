@@ -3,8 +3,9 @@
  * answers only the late-bound calls that MatchFinder makes: Cells(row, column) gives a one-cell
  * range, Range(cell1, cell2) the block between two cells, Range("C1") a range whose Column is
  * read, and a range's Value the block's values as a 1-based object[rows, columns] with null for
- * an empty cell. InvokeMember finds the indexers by their IndexerName; the two Range indexers
- * cannot share a class with the Cells one, so Cells sits in the base class.
+ * an empty cell, or, for a one-cell range, that cell's bare value. InvokeMember finds the
+ * indexers by their IndexerName; the two Range indexers cannot share a class with the Cells one,
+ * so Cells sits in the base class.
  */
 using System;
 using System.Runtime.CompilerServices;
@@ -92,6 +93,7 @@ namespace Stubs
             get
             {
                 int rowCount = (int)(LastRow - Row + 1), columnCount = LastColumn - Column + 1;
+                if (rowCount == 1 && columnCount == 1) return sheet.CellValue(Row, Column);
                 Array values = Array.CreateInstance(typeof(object), new[] { rowCount, columnCount }, new[] { 1, 1 });
                 for (int r = 1; r <= rowCount; r++)
                 {

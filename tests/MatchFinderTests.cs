@@ -51,4 +51,13 @@ public class MatchFinderTests
         Assert.Equal(new[] { "4000", "4200" }, MatchFinder.FindWorksheetMatches(Sheet, 1, 2, 7, Tree("01", "01"), info));
         Assert.Equal(new[] { "4000", "5000", "4200" }, MatchFinder.FindWorksheetMatches(Sheet, 1, 2, 7, Tree("01", "@ANY"), info));
     }
+
+    [Fact]
+    public void OneRowIsSearchedLikeABlock()
+    {
+        List<string[]> values;
+        ReportTreeInfo info = new ReportTreeInfo { ColumnToSimpleFilterForValue = "B1" };
+        Assert.Equal(new[] { "5000" }, MatchFinder.FindWorksheetMatches(Sheet, 1, 4, 4, Tree(null, "02"), new[] { 3 }, out values, false, info));
+        Assert.Equal(new[] { new[] { "Materials" } }, values);
+    }
 }

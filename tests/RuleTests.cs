@@ -16,6 +16,7 @@ public class RuleTests
         Assert.False(Rule("4*").IsMatch("5100"));
         Assert.True(Rule("61* OR 62*").IsMatch("6200"));
         Assert.False(Rule("61* OR 62*").IsMatch("6300"));
+        Assert.True(Rule("4* OR 5* OR 6*").IsMatch("600"));
         Assert.True(Rule("4* AND *0").IsMatch("4100"));
         Assert.False(Rule("4* AND *0").IsMatch("4101"));
     }

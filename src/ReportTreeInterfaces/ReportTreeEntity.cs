@@ -247,6 +247,14 @@ namespace Evdavia.NET.ReportTreeInterfaces
             SimpleFilterValue = tempEnt.SimpleFilterValue;
             Parent = tempEnt.Parent;
             Children = tempEnt.Children;
+            // The loaded children hang under this instance, not under the chunk it was copied from.
+            if (Children != null)
+            {
+                foreach (ReportTreeEntity child in Children)
+                {
+                    child.Parent = this;
+                }
+            }
             BusinessRule = tempEnt.BusinessRule;
             DistributionDirective = tempEnt.DistributionDirective;
         }

@@ -50,9 +50,9 @@ namespace Evdavia.NET.ReportingTrees
                 Type rTypelip = workSheet.GetType();
                 object oRng1 = rTypelip.InvokeMember("Range", System.Reflection.BindingFlags.GetProperty, null, workSheet, new object[] { objResult1, objResult2 });
                 // Value on a multi-cell range returns a two-dimensional object array indexed from
-                // 1. For a single cell, Excel returns the bare value instead, so the cast to Array
-                // below needs endRow to be greater than startRow.
-                object aRng1 = oRng1.GetType().InvokeMember("Value", System.Reflection.BindingFlags.GetProperty, null, oRng1, null);
+                // 1. For a single cell, Excel returns the bare value instead, which ToBlock puts in
+                // a block of one cell.
+                object aRng1 = ToBlock(oRng1.GetType().InvokeMember("Value", System.Reflection.BindingFlags.GetProperty, null, oRng1, null));
                 object FilterColumnValues = null;
                 if (!String.IsNullOrEmpty(reportTreeInfo.ColumnToSimpleFilterForValue))
                 {
@@ -72,7 +72,7 @@ namespace Evdavia.NET.ReportingTrees
 
                     Type rTypeclip5 = workSheet.GetType();
                     object oFilterRange = rTypeclip5.InvokeMember("Range", System.Reflection.BindingFlags.GetProperty, null, workSheet, new object[] { objFilterColumnObj1, objFilterColumnObj2 });
-                    FilterColumnValues = oFilterRange.GetType().InvokeMember("Value", System.Reflection.BindingFlags.GetProperty, null, oFilterRange, null);
+                    FilterColumnValues = ToBlock(oFilterRange.GetType().InvokeMember("Value", System.Reflection.BindingFlags.GetProperty, null, oFilterRange, null));
                 }
 
                 List<Array> otherDisplayRanges = new List<Array>();
@@ -90,7 +90,7 @@ namespace Evdavia.NET.ReportingTrees
                     // Get the associated range
                     Type rTypelip6 = workSheet.GetType();
                     object oOtherDisplayRng1 = rTypelip6.InvokeMember("Range", System.Reflection.BindingFlags.GetProperty, null, workSheet, new object[] { objOtherDispColResult1, objOtherDispColResult2 });
-                    otherDisplayRanges.Add((Array)oOtherDisplayRng1.GetType().InvokeMember("Value", System.Reflection.BindingFlags.GetProperty, null, oOtherDisplayRng1, null));
+                    otherDisplayRanges.Add(ToBlock(oOtherDisplayRng1.GetType().InvokeMember("Value", System.Reflection.BindingFlags.GetProperty, null, oOtherDisplayRng1, null)));
                 }
 
 
@@ -181,6 +181,18 @@ namespace Evdavia.NET.ReportingTrees
                 }
 
                 return matches;
+            }
+
+            /// <summary>
+            /// Returns a range's Value as a 1-based block, putting a one-cell range's bare value in
+            /// a block of one cell.
+            /// </summary>
+            private static Array ToBlock(object rangeValue)
+            {
+                if (rangeValue is Array) return (Array)rangeValue;
+                Array block = Array.CreateInstance(typeof(object), new[] { 1, 1 }, new[] { 1, 1 });
+                block.SetValue(rangeValue, 1, 1);
+                return block;
             }
 
             /// <summary>

@@ -1,5 +1,5 @@
 /*
- * Matches a code when either side of an " OR " rule matches as a wildcard pattern. The keyword is
+ * Matches a code when any piece of an " OR " rule matches as a wildcard pattern. The keyword is
  * found without regard to case.
  */
 using System;
@@ -28,9 +28,9 @@ namespace Evdavia.NET.ReportingTrees
         {
             get
             {
-                // Only pieces 0 and 1 of the split are read. For "4* OR 5* OR 6*", the right side
-                // is "5*".
-                string rhs = Regex.Split(MatchRuleString, " OR ", RegexOptions.IgnoreCase)[1];
+                // Everything after the first " OR ". For "4* OR 5* OR 6*", the right side is
+                // "5* OR 6*".
+                string rhs = new Regex(" OR ", RegexOptions.IgnoreCase).Split(MatchRuleString, 2)[1];
                 if (!String.IsNullOrEmpty(rhs))
                 {
                     rhs = rhs.Trim();
@@ -41,7 +41,9 @@ namespace Evdavia.NET.ReportingTrees
 
         public bool IsMatch(string stringToCheck)
         {
-            return MatchUtilities.IsSimpleMatch(stringToCheck, LHS) || MatchUtilities.IsSimpleMatch(stringToCheck, RHS);
+            // A right side that still holds " OR " is tested as an OR rule of its own.
+            string rhs = RHS;
+            return MatchUtilities.IsSimpleMatch(stringToCheck, LHS) || (Regex.IsMatch(rhs, " OR ", RegexOptions.IgnoreCase) ? new ORMatchRule { MatchRuleString = rhs }.IsMatch(stringToCheck) : MatchUtilities.IsSimpleMatch(stringToCheck, rhs));
         }
     }
 }

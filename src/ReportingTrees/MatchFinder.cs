@@ -43,12 +43,10 @@ namespace Evdavia.NET.ReportingTrees
                 // block of the search column from startRow to endRow.
                 object objResult1 = objType.InvokeMember("Cells", System.Reflection.BindingFlags.GetProperty, null, workSheet, new object[] { startRow, columnToSearch });
 
-                Type objType2 = workSheet.GetType();
-                object objResult2 = objType2.InvokeMember("Cells", System.Reflection.BindingFlags.GetProperty, null, workSheet, new object[] { endRow, columnToSearch });
+                object objResult2 = objType.InvokeMember("Cells", System.Reflection.BindingFlags.GetProperty, null, workSheet, new object[] { endRow, columnToSearch });
 
                 // Get the associated range
-                Type rTypelip = workSheet.GetType();
-                object oRng1 = rTypelip.InvokeMember("Range", System.Reflection.BindingFlags.GetProperty, null, workSheet, new object[] { objResult1, objResult2 });
+                object oRng1 = objType.InvokeMember("Range", System.Reflection.BindingFlags.GetProperty, null, workSheet, new object[] { objResult1, objResult2 });
                 // Value on a multi-cell range returns a two-dimensional object array indexed from
                 // 1. For a single cell, Excel returns the bare value instead, which ToBlock puts in
                 // a block of one cell.
@@ -56,22 +54,18 @@ namespace Evdavia.NET.ReportingTrees
                 object FilterColumnValues = null;
                 if (!String.IsNullOrEmpty(reportTreeInfo.ColumnToSimpleFilterForValue))
                 {
-                    Type rTypelip2 = workSheet.GetType();
                     // ColumnToSimpleFilterForValue is an address string that Range accepts. Only
                     // its Column number is used, to read that column over the same rows so that
                     // both arrays share row indexes.
-                    object oFilterColumnHeading = rTypelip2.InvokeMember("Range", System.Reflection.BindingFlags.GetProperty, null, workSheet, new object[] { reportTreeInfo.ColumnToSimpleFilterForValue });
+                    object oFilterColumnHeading = objType.InvokeMember("Range", System.Reflection.BindingFlags.GetProperty, null, workSheet, new object[] { reportTreeInfo.ColumnToSimpleFilterForValue });
 
                     int iFilterColNumber = (int)oFilterColumnHeading.GetType().InvokeMember("Column", System.Reflection.BindingFlags.GetProperty, null, oFilterColumnHeading, null);
 
-                    Type rTypeClip3 = workSheet.GetType();
-                    object objFilterColumnObj1 = rTypeClip3.InvokeMember("Cells", System.Reflection.BindingFlags.GetProperty, null, workSheet, new object[] { startRow, iFilterColNumber });
+                    object objFilterColumnObj1 = objType.InvokeMember("Cells", System.Reflection.BindingFlags.GetProperty, null, workSheet, new object[] { startRow, iFilterColNumber });
 
-                    Type rTypeclip4 = workSheet.GetType();
-                    object objFilterColumnObj2 = rTypeclip4.InvokeMember("Cells", System.Reflection.BindingFlags.GetProperty, null, workSheet, new object[] { endRow, iFilterColNumber });
+                    object objFilterColumnObj2 = objType.InvokeMember("Cells", System.Reflection.BindingFlags.GetProperty, null, workSheet, new object[] { endRow, iFilterColNumber });
 
-                    Type rTypeclip5 = workSheet.GetType();
-                    object oFilterRange = rTypeclip5.InvokeMember("Range", System.Reflection.BindingFlags.GetProperty, null, workSheet, new object[] { objFilterColumnObj1, objFilterColumnObj2 });
+                    object oFilterRange = objType.InvokeMember("Range", System.Reflection.BindingFlags.GetProperty, null, workSheet, new object[] { objFilterColumnObj1, objFilterColumnObj2 });
                     FilterColumnValues = ToBlock(oFilterRange.GetType().InvokeMember("Value", System.Reflection.BindingFlags.GetProperty, null, oFilterRange, null));
                 }
 
@@ -81,15 +75,12 @@ namespace Evdavia.NET.ReportingTrees
                 // indexed later with the same row number.
                 foreach (int otherDisplayColumn in otherDisplayColumns)
                 {
-                    Type rTypelip4 = workSheet.GetType();
-                    object objOtherDispColResult1 = rTypelip4.InvokeMember("Cells", System.Reflection.BindingFlags.GetProperty, null, workSheet, new object[] { startRow, otherDisplayColumn });
+                    object objOtherDispColResult1 = objType.InvokeMember("Cells", System.Reflection.BindingFlags.GetProperty, null, workSheet, new object[] { startRow, otherDisplayColumn });
 
-                    Type rTypelip5 = workSheet.GetType();
-                    object objOtherDispColResult2 = rTypelip5.InvokeMember("Cells", System.Reflection.BindingFlags.GetProperty, null, workSheet, new object[] { endRow, otherDisplayColumn });
+                    object objOtherDispColResult2 = objType.InvokeMember("Cells", System.Reflection.BindingFlags.GetProperty, null, workSheet, new object[] { endRow, otherDisplayColumn });
 
                     // Get the associated range
-                    Type rTypelip6 = workSheet.GetType();
-                    object oOtherDisplayRng1 = rTypelip6.InvokeMember("Range", System.Reflection.BindingFlags.GetProperty, null, workSheet, new object[] { objOtherDispColResult1, objOtherDispColResult2 });
+                    object oOtherDisplayRng1 = objType.InvokeMember("Range", System.Reflection.BindingFlags.GetProperty, null, workSheet, new object[] { objOtherDispColResult1, objOtherDispColResult2 });
                     otherDisplayRanges.Add(ToBlock(oOtherDisplayRng1.GetType().InvokeMember("Value", System.Reflection.BindingFlags.GetProperty, null, oOtherDisplayRng1, null)));
                 }
 

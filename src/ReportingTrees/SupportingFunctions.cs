@@ -13,14 +13,12 @@ namespace Evdavia.NET.ReportingTrees
     {
         public static bool ContainsIllegalFileNameChars(string Value)
         {
-            char c = default(char);
             Uri osPath = new Uri(Value);
 
             if (osPath.IsUnc == false)
             {
-                foreach (char c_loopVariable in System.IO.Path.GetInvalidFileNameChars())
+                foreach (char c in System.IO.Path.GetInvalidFileNameChars())
                 {
-                    c = c_loopVariable;
                     if (c != '\\')
                     {
                         if (c != ':' && Value.Contains(c))
@@ -38,9 +36,8 @@ namespace Evdavia.NET.ReportingTrees
             }
             else if (osPath.IsUnc == true)
             {
-                foreach (char c_loopVariable in System.IO.Path.GetInvalidFileNameChars())
+                foreach (char c in System.IO.Path.GetInvalidFileNameChars())
                 {
-                    c = c_loopVariable;
                     if (c != '\\' && Value.Contains(c))
                         return true;
                 }
@@ -56,11 +53,8 @@ namespace Evdavia.NET.ReportingTrees
         /// </summary>
         public static bool ContainsIllegalFileNameChars2(string Value)
         {
-            char c = default(char);
-
-            foreach (char c_loopVariable in System.IO.Path.GetInvalidFileNameChars())
+            foreach (char c in System.IO.Path.GetInvalidFileNameChars())
             {
-                c = c_loopVariable;
                 if (c != '\\' && Value.Contains(c))
                     return true;
             }

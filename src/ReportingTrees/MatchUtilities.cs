@@ -73,7 +73,7 @@ namespace Evdavia.NET.ReportingTrees
         private static bool IsNumericChar(char toCheck)
         {
             // Compares character codes from '0' to '9', so only ASCII digits count.
-            if (System.Convert.ToInt16(toCheck) >= System.Convert.ToInt16("0"[0]) && System.Convert.ToInt16(toCheck) <= System.Convert.ToInt16("9"[0]))
+            if (System.Convert.ToInt16(toCheck) >= '0' && System.Convert.ToInt16(toCheck) <= '9')
             {
                 return true;
             }
@@ -94,9 +94,9 @@ namespace Evdavia.NET.ReportingTrees
         {
             // Accepts ASCII letters of either case and ASCII digits. Other characters, including
             // '?' and accented letters, are not comparable.
-            if (System.Convert.ToInt16(toCheck) >= System.Convert.ToInt16("A"[0]) && System.Convert.ToInt16(toCheck) <= System.Convert.ToInt16("Z"[0])
-                || System.Convert.ToInt16(toCheck) >= System.Convert.ToInt16("a"[0]) && System.Convert.ToInt16(toCheck) <= System.Convert.ToInt16("z"[0])
-                || System.Convert.ToInt16(toCheck) >= System.Convert.ToInt16("0"[0]) && System.Convert.ToInt16(toCheck) <= System.Convert.ToInt16("9"[0])
+            if (System.Convert.ToInt16(toCheck) >= 'A' && System.Convert.ToInt16(toCheck) <= 'Z'
+                || System.Convert.ToInt16(toCheck) >= 'a' && System.Convert.ToInt16(toCheck) <= 'z'
+                || System.Convert.ToInt16(toCheck) >= '0' && System.Convert.ToInt16(toCheck) <= '9'
                 )
             {
                 return true;
@@ -164,7 +164,7 @@ namespace Evdavia.NET.ReportingTrees
                     {
                         // Reached for a letter or digit in the code facing a non-digit in the
                         // bound. A '?' in the bound accepts any such character.
-                        if (matchRuleString[i] == "?"[0]) continue;
+                        if (matchRuleString[i] == '?') continue;
 
                         if (IsComparableChar(stringToCheck[i]))
                         {
@@ -172,18 +172,18 @@ namespace Evdavia.NET.ReportingTrees
                             // lowercase, and the code's character is not below the bound's. Mixed
                             // case, or a digit against a letter, fails.
                             if (
-                                (System.Convert.ToInt16(stringToCheck[i]) >= System.Convert.ToInt16("A"[0]) && System.Convert.ToInt16(stringToCheck[i]) <= System.Convert.ToInt16("Z"[0])
-                                && (System.Convert.ToInt16(matchRuleString[i]) >= System.Convert.ToInt16("A"[0]) && System.Convert.ToInt16(matchRuleString[i]) <= System.Convert.ToInt16("Z"[0]))
+                                (System.Convert.ToInt16(stringToCheck[i]) >= 'A' && System.Convert.ToInt16(stringToCheck[i]) <= 'Z'
+                                && (System.Convert.ToInt16(matchRuleString[i]) >= 'A' && System.Convert.ToInt16(matchRuleString[i]) <= 'Z')
                                 && (System.Convert.ToInt16(stringToCheck[i]) >= System.Convert.ToInt16(matchRuleString[i]))
                                 )
                                 ||
-                                (System.Convert.ToInt16(stringToCheck[i]) >= System.Convert.ToInt16("a"[0]) && System.Convert.ToInt16(stringToCheck[i]) <= System.Convert.ToInt16("z"[0])
-                                && (System.Convert.ToInt16(matchRuleString[i]) >= System.Convert.ToInt16("a"[0]) && System.Convert.ToInt16(matchRuleString[i]) <= System.Convert.ToInt16("z"[0]))
+                                (System.Convert.ToInt16(stringToCheck[i]) >= 'a' && System.Convert.ToInt16(stringToCheck[i]) <= 'z'
+                                && (System.Convert.ToInt16(matchRuleString[i]) >= 'a' && System.Convert.ToInt16(matchRuleString[i]) <= 'z')
                                 && (System.Convert.ToInt16(stringToCheck[i]) >= System.Convert.ToInt16(matchRuleString[i]))
                                 )
                                 ||
-                                (System.Convert.ToInt16(stringToCheck[i]) >= System.Convert.ToInt16("0"[0]) && System.Convert.ToInt16(stringToCheck[i]) <= System.Convert.ToInt16("9"[0])
-                                && (System.Convert.ToInt16(matchRuleString[i]) >= System.Convert.ToInt16("0"[0]) && System.Convert.ToInt16(matchRuleString[i]) <= System.Convert.ToInt16("9"[0]))
+                                (System.Convert.ToInt16(stringToCheck[i]) >= '0' && System.Convert.ToInt16(stringToCheck[i]) <= '9'
+                                && (System.Convert.ToInt16(matchRuleString[i]) >= '0' && System.Convert.ToInt16(matchRuleString[i]) <= '9')
                                 && (System.Convert.ToInt16(stringToCheck[i]) >= System.Convert.ToInt16(matchRuleString[i]))
                                 )
 
@@ -265,23 +265,23 @@ namespace Evdavia.NET.ReportingTrees
                     }
                     else if (IsComparableChar(stringToCheck[i]))
                     {
-                        if (matchRuleString[i] == "?"[0]) continue;
+                        if (matchRuleString[i] == '?') continue;
 
                         if (IsComparableChar(stringToCheck[i]))
                         {
                             if (
-                                (System.Convert.ToInt16(stringToCheck[i]) >= System.Convert.ToInt16("A"[0]) && System.Convert.ToInt16(stringToCheck[i]) <= System.Convert.ToInt16("Z"[0])
-                                && (System.Convert.ToInt16(matchRuleString[i]) >= System.Convert.ToInt16("A"[0]) && System.Convert.ToInt16(matchRuleString[i]) <= System.Convert.ToInt16("Z"[0]))
+                                (System.Convert.ToInt16(stringToCheck[i]) >= 'A' && System.Convert.ToInt16(stringToCheck[i]) <= 'Z'
+                                && (System.Convert.ToInt16(matchRuleString[i]) >= 'A' && System.Convert.ToInt16(matchRuleString[i]) <= 'Z')
                                 && (System.Convert.ToInt16(stringToCheck[i]) <= System.Convert.ToInt16(matchRuleString[i]))
                                 )
                                 ||
-                                (System.Convert.ToInt16(stringToCheck[i]) >= System.Convert.ToInt16("a"[0]) && System.Convert.ToInt16(stringToCheck[i]) <= System.Convert.ToInt16("z"[0])
-                                && (System.Convert.ToInt16(matchRuleString[i]) >= System.Convert.ToInt16("a"[0]) && System.Convert.ToInt16(matchRuleString[i]) <= System.Convert.ToInt16("z"[0]))
+                                (System.Convert.ToInt16(stringToCheck[i]) >= 'a' && System.Convert.ToInt16(stringToCheck[i]) <= 'z'
+                                && (System.Convert.ToInt16(matchRuleString[i]) >= 'a' && System.Convert.ToInt16(matchRuleString[i]) <= 'z')
                                 && (System.Convert.ToInt16(stringToCheck[i]) <= System.Convert.ToInt16(matchRuleString[i]))
                                 )
                                 ||
-                                (System.Convert.ToInt16(stringToCheck[i]) >= System.Convert.ToInt16("0"[0]) && System.Convert.ToInt16(stringToCheck[i]) <= System.Convert.ToInt16("9"[0])
-                                && (System.Convert.ToInt16(matchRuleString[i]) >= System.Convert.ToInt16("0"[0]) && System.Convert.ToInt16(matchRuleString[i]) <= System.Convert.ToInt16("9"[0]))
+                                (System.Convert.ToInt16(stringToCheck[i]) >= '0' && System.Convert.ToInt16(stringToCheck[i]) <= '9'
+                                && (System.Convert.ToInt16(matchRuleString[i]) >= '0' && System.Convert.ToInt16(matchRuleString[i]) <= '9')
                                 && (System.Convert.ToInt16(stringToCheck[i]) <= System.Convert.ToInt16(matchRuleString[i]))
                                 )
 

@@ -217,17 +217,17 @@ namespace Evdavia.NET.ReportingTrees
         }
 
         /// <summary>
-        /// Works like IsGTE with every comparison reversed to less-than-or-equal; GTE still holds
-        /// the running result. Example: code "AB150" against bound "AB199" compares 150 with 199
+        /// Works like IsGTE with every comparison reversed to less-than-or-equal; LTE holds the
+        /// running result. Example: code "AB150" against bound "AB199" compares 150 with 199
         /// and passes, while "AC100" fails because 'C' is above 'B'.
         /// </summary>
         public static bool IsLTE(string stringToCheck, string matchRuleString)
         {
-            bool GTE = false;
+            bool LTE = false;
 
             if (stringToCheck.Length == matchRuleString.Length)
             {
-                GTE = true;
+                LTE = true;
                 for (int i = 0; i < stringToCheck.Length; i++)
                 {
                     if (IsNumericChar(matchRuleString[i]))
@@ -252,9 +252,9 @@ namespace Evdavia.NET.ReportingTrees
                             boolMatch = a <= b;
                         }
 
-                        GTE = boolMatch;
+                        LTE = boolMatch;
 
-                        if (GTE)
+                        if (LTE)
                         {
                             continue;
                         }
@@ -291,24 +291,24 @@ namespace Evdavia.NET.ReportingTrees
                             }
                             else
                             {
-                                GTE = false;
+                                LTE = false;
                                 break;
                             }
                         }
                         else
                         {
-                            GTE = false;
+                            LTE = false;
                             break;
                         }
                     }
                     else if (!(stringToCheck[i] == matchRuleString[i]))
                     {
-                        GTE = false;
+                        LTE = false;
                         break;
                     }
                 }
             }
-            return GTE;
+            return LTE;
         }
     }
 }
